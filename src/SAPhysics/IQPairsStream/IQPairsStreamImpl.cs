@@ -160,4 +160,9 @@ namespace Agilent.SAPhysics.IQPairsStream
     /// This delegate should be raised when output data is available during streaming.
     /// </summary>
     public delegate void NewDataEventHandler(object sender, object data);
+
+    /// <summary>
+    /// This delegate should be raised when the plugin waits for the trigger after start.
+    /// </summary>
+    public delegate void WaitForTriggerEventHandler(object sender, object outputs);
 }
