@@ -60,6 +60,10 @@ namespace Tests
             m_Server.AddCompleteEventHandler(EventShim1.Create(new CompleteEventHandler(Receive)), m_Guid);
             m_Server.Acquire(1000, 300, false);
             AssertWholeRecord(m_Received, 1000);
+            // A shorter stream after it on the same buffer index gets its own length, no stale tail.
+            m_Received.Clear();
+            m_Server.Acquire(500, 300, false);
+            AssertWholeRecord(m_Received, 500);
         }
 
         [Fact]

@@ -238,8 +238,8 @@ namespace Agilent.SAPhysics.IQPairsStream
         }
 
         /// <summary>
-        /// The buffer only grows; a shorter stream reuses the bigger array, so values past its
-        /// length remain from the earlier stream.
+        /// A stream of another length gets a new array, so the client is handed exactly the
+        /// stream's values and no tail of an earlier, longer stream.
         /// </summary>
         private void AllocateFinalDataArrayIfNeeded(int length)
         {
@@ -247,7 +247,7 @@ namespace Agilent.SAPhysics.IQPairsStream
                 m_FinalDataArrays.Add(m_FinalDataArrayIndex, new double[length]);
             }
             else {
-                if (((double[])(m_FinalDataArrays[m_FinalDataArrayIndex])).Length < length) {
+                if (((double[])(m_FinalDataArrays[m_FinalDataArrayIndex])).Length != length) {
                     m_FinalDataArrays.Remove(m_FinalDataArrayIndex);
                     m_FinalDataArrays.Add(m_FinalDataArrayIndex, new double[length]);
                 }
@@ -262,7 +262,7 @@ namespace Agilent.SAPhysics.IQPairsStream
             }
             else
             {
-                if (((float[])(m_FinalDataFloatArrays[m_FinalDataArrayIndex])).Length < length)
+                if (((float[])(m_FinalDataFloatArrays[m_FinalDataArrayIndex])).Length != length)
                 {
                     m_FinalDataFloatArrays.Remove(m_FinalDataArrayIndex);
                     m_FinalDataFloatArrays.Add(m_FinalDataArrayIndex, new float[length]);
