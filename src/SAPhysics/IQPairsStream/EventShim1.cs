@@ -54,72 +54,72 @@ namespace Agilent.SAPhysics.IQPairsStream
 
         public void CompleteEventShim(object sender, object outputs)
         {
-            ICompleteEventArgs args1 = (ICompleteEventArgs)outputs;
+            ICompleteEventArgs args = (ICompleteEventArgs)outputs;
             
-            if (args1.Data != null) {
+            if (args.Data != null) {
                 // Double data is only reassembled when the sender is a remoting proxy; a local
                 // sender with several chunks has each chunk forwarded as it arrives.
-                if (RemotingServices.IsTransparentProxy(sender) && args1.ChunkCount > 1)
+                if (RemotingServices.IsTransparentProxy(sender) && args.ChunkCount > 1)
                 {
                     // The buffer holds two values per acquisition point, so 1000 points need an
                     // array of 2000 doubles.
-                    AllocateFinalDataArrayIfNeeded(args1.AcquisitionPoints * 2);
-                    ChunkDoubles(sender, args1);
+                    AllocateFinalDataArrayIfNeeded(args.AcquisitionPoints * 2);
+                    ChunkDoubles(sender, args);
                 }
                 else
                 {
-                    m_CompleteEvent(sender, args1);
+                    m_CompleteEvent(sender, args);
                 }
             }
-            else if (args1.DataFloat != null) {
+            else if (args.DataFloat != null) {
                 // Unlike the double branch, float data is reassembled whether or not the sender is
                 // a remoting proxy.
-                if (args1.ChunkCount > 1)
+                if (args.ChunkCount > 1)
                 {
-                    AllocateFinalDataFloatArrayIfNeeded(args1.AcquisitionPoints * 2);
-                    ChunkFloats(sender, args1);
+                    AllocateFinalDataFloatArrayIfNeeded(args.AcquisitionPoints * 2);
+                    ChunkFloats(sender, args);
                 }
                 else
                 {
-                    m_CompleteEvent(sender, args1);
+                    m_CompleteEvent(sender, args);
                 }                
             }
             else
             {
                 // Neither array is set, so the event goes to the client without reassembly.
-                m_CompleteEvent(sender, args1);
+                m_CompleteEvent(sender, args);
             }
         }
 
         public void NewDataEventShim(object sender, object outputs)
         {
-            ICompleteEventArgs args1 = (ICompleteEventArgs)outputs;
+            ICompleteEventArgs args = (ICompleteEventArgs)outputs;
 
-            if (args1.Data != null) {
-                if (RemotingServices.IsTransparentProxy(sender) && args1.ChunkCount > 1)
+            if (args.Data != null) {
+                if (RemotingServices.IsTransparentProxy(sender) && args.ChunkCount > 1)
                 {
-                    AllocateFinalDataArrayIfNeeded(args1.AcquisitionPoints * 2);
-                    ChunkDoubles(sender, args1);
+                    AllocateFinalDataArrayIfNeeded(args.AcquisitionPoints * 2);
+                    ChunkDoubles(sender, args);
                 }
                 else
                 {
-                    m_NewDataEvent(sender, args1);
+                    m_NewDataEvent(sender, args);
                 }
             }
-            else if (args1.DataFloat != null) {
-                if (args1.ChunkCount > 1)
+            else if (args.DataFloat != null) {
+                if (args.ChunkCount > 1)
                 {
-                    AllocateFinalDataFloatArrayIfNeeded(args1.AcquisitionPoints * 2);
-                    ChunkFloats(sender, args1);
+                    AllocateFinalDataFloatArrayIfNeeded(args.AcquisitionPoints * 2);
+                    ChunkFloats(sender, args);
                 }
                 else
                 {
-                    m_NewDataEvent(sender, args1);
+                    m_NewDataEvent(sender, args);
                 }
             }
             else
             {
-                m_NewDataEvent(sender, args1);
+                m_NewDataEvent(sender, args);
             }
         }
 
@@ -137,20 +137,20 @@ namespace Agilent.SAPhysics.IQPairsStream
             {// last chunk	
                 // The problem here is that the last chunk has different length
                 int lastChunkLength = 2 * args.AcquisitionPoints - m_DestIndex;
-                double[] chunkedArray1 = (double[])(m_FinalDataArrays[m_FinalDataArrayIndex]);
+                double[] chunkedArray = (double[])(m_FinalDataArrays[m_FinalDataArrayIndex]);
 
-                Array.Copy(args.Data, 0, chunkedArray1, m_DestIndex, lastChunkLength);
+                Array.Copy(args.Data, 0, chunkedArray, m_DestIndex, lastChunkLength);
                 // (Same as last chunk runt event with complete result)
-                args.setData(chunkedArray1);
+                args.setData(chunkedArray);
                 if (m_CompleteEvent != null)
                     m_CompleteEvent(sender, args);
                 else
                     m_NewDataEvent(sender, args);
             }
             else {
-                double[] chunkedArray1 = (double[])(m_FinalDataArrays[m_FinalDataArrayIndex]);
+                double[] chunkedArray = (double[])(m_FinalDataArrays[m_FinalDataArrayIndex]);
 
-                Array.Copy(args.Data, 0, chunkedArray1, m_DestIndex, args.Data.Length);
+                Array.Copy(args.Data, 0, chunkedArray, m_DestIndex, args.Data.Length);
                 // Middle chunks only advance the offset and raise no event, so the client is
                 // called once per stream.
                 m_DestIndex = m_DestIndex + args.Data.Length;
@@ -169,11 +169,11 @@ namespace Agilent.SAPhysics.IQPairsStream
             {// last chunk	
                 // The problem here is that the last chunk has different length
                 int lastChunkLength = 2 * args.AcquisitionPoints - m_DestIndexFloat;
-                float[] chunkedArray1 = (float[])(m_FinalDataFloatArrays[m_FinalDataArrayIndex]);
+                float[] chunkedArray = (float[])(m_FinalDataFloatArrays[m_FinalDataArrayIndex]);
 
-                Array.Copy(args.DataFloat, 0, chunkedArray1, m_DestIndexFloat, lastChunkLength);
+                Array.Copy(args.DataFloat, 0, chunkedArray, m_DestIndexFloat, lastChunkLength);
                 // (Same as last chunk runt event with complete result)
-                args.setDataFloat(chunkedArray1);
+                args.setDataFloat(chunkedArray);
                 if (m_CompleteEvent != null)
                     m_CompleteEvent(sender, args);
                 else
@@ -181,9 +181,9 @@ namespace Agilent.SAPhysics.IQPairsStream
             }
             else
             {
-                float[] chunkedArray1 = (float[])(m_FinalDataFloatArrays[m_FinalDataArrayIndex]);
+                float[] chunkedArray = (float[])(m_FinalDataFloatArrays[m_FinalDataArrayIndex]);
 
-                Array.Copy(args.DataFloat, 0, chunkedArray1, m_DestIndexFloat, args.DataFloat.Length);
+                Array.Copy(args.DataFloat, 0, chunkedArray, m_DestIndexFloat, args.DataFloat.Length);
                 m_DestIndexFloat = m_DestIndexFloat + args.DataFloat.Length;
             }
 
@@ -201,16 +201,16 @@ namespace Agilent.SAPhysics.IQPairsStream
                     
                     m_DestIndex = 0;
                 }
-                double[] chunkedArray1 = (double[])(m_FinalDataArrays[m_FinalDataArrayIndex]);
+                double[] chunkedArray = (double[])(m_FinalDataArrays[m_FinalDataArrayIndex]);
 
-                Array.Copy(((ICompleteEventArgs)outputs).Data, 0, chunkedArray1, m_DestIndex, ((ICompleteEventArgs)outputs).Data.Length);
+                Array.Copy(((ICompleteEventArgs)outputs).Data, 0, chunkedArray, m_DestIndex, ((ICompleteEventArgs)outputs).Data.Length);
 
                 m_DestIndex = m_DestIndex + ((ICompleteEventArgs)outputs).Data.Length;
 
                 if (((ICompleteEventArgs)outputs).ChunkIndex == ((ICompleteEventArgs)outputs).ChunkCount - 1)
                 {// last chunk
                     // we copied the last chunk into the m_FinalDataArray, now send the event    
-                    ((ICompleteEventArgs)outputs).setData(chunkedArray1);
+                    ((ICompleteEventArgs)outputs).setData(chunkedArray);
                     m_CompleteEvent(sender, outputs);
                 }
             }
