@@ -191,26 +191,27 @@ namespace Agilent.SAPhysics.IQPairsStream
 
         public void CompleteEventShimOld(object sender, object outputs)
         {
-            
+            ICompleteEventArgs args = (ICompleteEventArgs)outputs;
+
             // Older path: the buffer is only allocated on chunk zero, so a stream that begins
             // after chunk zero uses whatever buffer is already stored.
-            if (((ICompleteEventArgs)outputs).ChunkCount > 1 && RemotingServices.IsTransparentProxy(sender)) {
-                if (((ICompleteEventArgs)outputs).ChunkIndex == 0)
+            if (args.ChunkCount > 1 && RemotingServices.IsTransparentProxy(sender)) {
+                if (args.ChunkIndex == 0)
                 {// first chunk
-                    AllocateFinalDataArrayIfNeeded(((ICompleteEventArgs)outputs).AcquisitionPoints * 2);
+                    AllocateFinalDataArrayIfNeeded(args.AcquisitionPoints * 2);
                     
                     m_DestIndex = 0;
                 }
                 double[] chunkedArray = (double[])(m_FinalDataArrays[m_FinalDataArrayIndex]);
 
-                Array.Copy(((ICompleteEventArgs)outputs).Data, 0, chunkedArray, m_DestIndex, ((ICompleteEventArgs)outputs).Data.Length);
+                Array.Copy(args.Data, 0, chunkedArray, m_DestIndex, args.Data.Length);
 
-                m_DestIndex = m_DestIndex + ((ICompleteEventArgs)outputs).Data.Length;
+                m_DestIndex = m_DestIndex + args.Data.Length;
 
-                if (((ICompleteEventArgs)outputs).ChunkIndex == ((ICompleteEventArgs)outputs).ChunkCount - 1)
+                if (args.ChunkIndex == args.ChunkCount - 1)
                 {// last chunk
                     // we copied the last chunk into the m_FinalDataArray, now send the event    
-                    ((ICompleteEventArgs)outputs).setData(chunkedArray);
+                    args.setData(chunkedArray);
                     m_CompleteEvent(sender, outputs);
                 }
             }
