@@ -42,8 +42,7 @@ namespace Agilent.SAPhysics.ExternalAmpCorSetup
             // The returned delegate points at a new shim each time, so calling Create twice on the
             // same target gives two distinct delegates, and removal needs the same instance that
             // was added.
-            CompleteEventHandler d = new CompleteEventHandler(new EventShim1(target).CompleteEventShim);
-            return d;
+            return new CompleteEventHandler(new EventShim1(target).CompleteEventShim);
         }
 
     }

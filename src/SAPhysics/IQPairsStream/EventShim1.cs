@@ -222,20 +222,17 @@ namespace Agilent.SAPhysics.IQPairsStream
 
         public static CompleteEventHandler Create(CompleteEventHandler target)
         {
-            CompleteEventHandler d = new CompleteEventHandler(new EventShim1(target).CompleteEventShim);
-            return d;
+            return new CompleteEventHandler(new EventShim1(target).CompleteEventShim);
         }
 
         public static NewDataEventHandler Create(NewDataEventHandler target)
         {
-            NewDataEventHandler d = new NewDataEventHandler(new EventShim1(target).NewDataEventShim);
-            return d;
+            return new NewDataEventHandler(new EventShim1(target).NewDataEventShim);
         }
 
         public static CompleteEventHandler Create(CompleteEventHandler target, int arrayListIndex)
         {
-            CompleteEventHandler d = new CompleteEventHandler(new EventShim1(target, arrayListIndex).CompleteEventShim);
-            return d;
+            return new CompleteEventHandler(new EventShim1(target, arrayListIndex).CompleteEventShim);
         }
 
         /// <summary>
