@@ -1,5 +1,5 @@
 // Stand-in for the physics server, a host program that is not rebuilt here: it keeps the
-// delegates that clients add and raises the events that the library's jobs receive.
+// delegates that clients add and raises the events that clients receive.
 using System;
 using Agilent.Physics;
 using Agilent.SAPhysics.ListSequence;

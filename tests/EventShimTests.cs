@@ -10,9 +10,9 @@ using Setup = Agilent.SAPhysics.ExternalAmpCorSetup;
 namespace Tests
 {
     /// <summary>
-    /// The jobs through the shims as a client joins them, on a stand-in server in another
-    /// AppDomain, then the reassembly rules that they rest on. One class, so that the tests, which
-    /// share the shims' static buffers, run one at a time.
+    /// Each event as a client receives it through the shims, from a stand-in server in another
+    /// AppDomain, then the reassembly rules that the events rest on. One class, so that the
+    /// tests, which share the shims' static buffers, run one at a time.
     /// </summary>
     public class EventShimTests
     {
